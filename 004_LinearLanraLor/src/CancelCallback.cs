@@ -1,0 +1,7 @@
+namespace Linear.LanraLor
+{
+    /// <summary>
+    /// Represents the method to call when an operation is cancelled.
+    /// </summary>
+    public delegate void CancelCallback();
+}
