@@ -48,6 +48,8 @@ namespace Linear {
             this.fastDownButton.TabIndex = 0;
             this.fastDownButton.UseVisualStyleBackColor = true;
             this.fastDownButton.Click += new System.EventHandler(this.downButton_Click);
+            this.fastDownButton.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+            this.fastDownButton.MouseLeave += new System.EventHandler(this.button_MouseLeave);
             // 
             // downButton
             // 
@@ -63,6 +65,8 @@ namespace Linear {
             this.downButton.TabIndex = 0;
             this.downButton.UseVisualStyleBackColor = true;
             this.downButton.Click += new System.EventHandler(this.downButton_Click);
+            this.downButton.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+            this.downButton.MouseLeave += new System.EventHandler(this.button_MouseLeave);
             // 
             // fastUpButton
             // 
@@ -78,6 +82,8 @@ namespace Linear {
             this.fastUpButton.TabIndex = 0;
             this.fastUpButton.UseVisualStyleBackColor = true;
             this.fastUpButton.Click += new System.EventHandler(this.upButton_Click);
+            this.fastUpButton.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+            this.fastUpButton.MouseLeave += new System.EventHandler(this.button_MouseLeave);
             // 
             // upButton
             // 
@@ -93,6 +99,8 @@ namespace Linear {
             this.upButton.TabIndex = 0;
             this.upButton.UseVisualStyleBackColor = true;
             this.upButton.Click += new System.EventHandler(this.upButton_Click);
+            this.upButton.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+            this.upButton.MouseLeave += new System.EventHandler(this.button_MouseLeave);
             // 
             // UpdownControl
             // 
