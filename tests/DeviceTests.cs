@@ -93,30 +93,15 @@ namespace Tests
 
     public class PromptTests
     {
-        /// <summary>Answers the Yes/No prompt once it shows.</summary>
-        static void Answer(DialogResult answer)
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Driver Installation");
-                if (box == null)
-                    return;
-                timer.Dispose();
-                box.DialogResult = answer;
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void YesWritesTheInstallerAndWaitsForItNoWritesNothing()
         {
             string dir = Path.Combine(Path.GetTempPath(), "PromptTests" + Guid.NewGuid());
             string installer = Path.Combine(dir, "LinearCDMDrivers20814.exe");
-            Answer(DialogResult.No);
+            Answer("Driver Installation", DialogResult.No);
             Prompt.PromptInstallDrivers(Devices.Dc2085, dir);
             Assert.False(File.Exists(installer));
-            Answer(DialogResult.Yes);
+            Answer("Driver Installation", DialogResult.Yes);
             Prompt.PromptInstallDrivers(Devices.Dc2085 | Devices.Dc590, dir);
             Assert.True(File.Exists(installer));
             Assert.Equal("LinearCDMDrivers20814", System.Reflection.AssemblyName.GetAssemblyName(installer).Name);

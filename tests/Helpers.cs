@@ -39,6 +39,28 @@ namespace Tests
             Call(c, "OnClick", EventArgs.Empty);
         }
 
+        /// <summary>Answers the next modal box of that title once it shows, and keeps its text.</summary>
+        public static Func<string> Answer(string title, DialogResult answer)
+        {
+            string text = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms)
+                {
+                    if (box.Text != title || !box.Modal)
+                        continue;
+                    timer.Dispose();
+                    var field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    text = field != null ? (string)field.GetValue(box) : box.Text;
+                    box.DialogResult = answer;
+                    return;
+                }
+            };
+            timer.Start();
+            return () => text;
+        }
+
         /// <summary>Pumps messages until the condition holds or the time is up.</summary>
         public static bool PumpUntil(Func<bool> done, int ms = 20000)
         {

@@ -35,7 +35,7 @@ namespace Linear.LanraLor
 
             meanSquared /= n;
 
-            double pAttenuated = Utils.Signal.FromDB20(-WaveParams.Attenuation);
+            double pAttenuated = Utils.Signal.FromDB(-WaveParams.Attenuation);
             // Scaling by sqrt(target/measured) sets the mean square exactly to the target rather
             // than relying on the unit-variance draw.
             double scale = Math.Sqrt(pAttenuated / meanSquared);

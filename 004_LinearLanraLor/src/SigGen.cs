@@ -196,7 +196,7 @@ namespace Linear.LanraLor
         {
             this.numSamples = numSamples;
             this.sampleFrequency = sampleFrequency;
-            // Restarting reallocates every slot buffer at the new length and clears all queues.
+            // Restarting reallocates every slot buffer at the new length and queues the waves again.
             startSlots();
         }
 
@@ -215,6 +215,13 @@ namespace Linear.LanraLor
             currentSlotNum = 0;
             currentSlot = slots[0];
             runState = RunState.Running;
+
+            // The slots start empty, so the waves still held are queued again.
+            foreach (var waveParams in new List<WaveParams>(waveGenDict.Keys))
+            {
+                waveGenDict[waveParams] = currentSlot.NewWave(waveParams);
+                rotateSlot();
+            }
         }
 
         private void sumDataAndCallback()

@@ -83,6 +83,8 @@ namespace Linear.LanraLor
                         var amplitude = Signal.FromDB20(-waveParams.Attenuation);
                         SigGenMath.GenerateSineWave(wave, sampleFrequency, waveParams.CenterFrequency, amplitude, rng);
                         break;
+                    default:
+                        continue;
                 }
 
                 // Checked again after the slow generation step so a cancel does not wait for the
@@ -126,24 +128,32 @@ namespace Linear.LanraLor
             }
         }
 
-        private void restartWorker()
+        private void refuseWhileWaiting()
         {
             // Restarting while a caller waits would cancel the run and hand it null; this is
-            // refused instead.
+            // refused instead, before the wave list is changed.
             if (dataCallback != null)
                 throw new Exception("Can't change waveforms while waiting for data!");
+        }
 
+        private void restartWorker()
+        {
+            refuseWhileWaiting();
             workerTask.CancelAsync();
             // Pumping messages lets the completed event run on the UI thread, so IsBusy can clear;
             // without it this loop would never end.
             while (workerTask.IsBusy)
                 Application.DoEvents();  // let events go through so our "cancelled" state gets set on the worker task
 
+            // The run just ended was for the old list: its result or cancel is not reported.
+            dataValid = false;
+            calcError = null;
             workerTask.RunWorkerAsync();
         }
 
         public void AddWave(WaveParams waveParams)
         {
+            refuseWhileWaiting();
             // Synchronized with other thread.
             dataValid = false;
             // Throws on a duplicate ID before the worker is restarted.
@@ -153,6 +163,7 @@ namespace Linear.LanraLor
 
         public void AddWaves(IList<WaveParams> waveParams)
         {
+            refuseWhileWaiting();
             dataValid = false;
             foreach (var waveParam in waveParams)
                 waveParamsDict.Add(waveParam.ID, waveParam);
@@ -162,6 +173,7 @@ namespace Linear.LanraLor
 
         public void RemoveWave(WaveParams waveParams)
         {
+            refuseWhileWaiting();
             // Synchronized with other thread.
             dataValid = false;
             waveParamsDict.Remove(waveParams.ID);
@@ -170,6 +182,7 @@ namespace Linear.LanraLor
 
         public void RemoveWaves(IList<WaveParams> waveParams)
         {
+            refuseWhileWaiting();
             dataValid = false;
             foreach (var waveParam in waveParams)
                 waveParamsDict.Remove(waveParam.ID);

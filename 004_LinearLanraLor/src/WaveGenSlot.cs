@@ -237,6 +237,16 @@ namespace Linear.LanraLor
                         Debug.WriteLine("Slot " + slotNumber + ": CANCELED Processing wave " + wg);
                         continue;
                     }
+
+                    // Waves that a removal queued again go before the stop marker.
+                    lock (locker)
+                    {
+                        if (waveGen == null && addQueue.Count > 0)
+                        {
+                            addQueue.Enqueue(null);
+                            continue;
+                        }
+                    }
                 }
                 else
                 {
@@ -318,15 +328,13 @@ namespace Linear.LanraLor
         }
 
         /// <summary>
-        /// Drains remQueue and returns true if currGen itself was removed. A summed wave cannot be
+        /// Drains remQueue and returns true if currGen itself was removed (the generator, not its
+        /// ID: a replaced wave keeps the ID of the one it replaces). A summed wave cannot be
         /// subtracted, so the sum is discarded and every other summed wave is queued again.
         /// </summary>
         bool removeWave(WaveGen currGen)
         {
             bool rv = false;
-            int wgID = -1;
-            if (currGen != null)
-                wgID = currGen.ID;
 
             for (;;)
             {
@@ -347,7 +355,7 @@ namespace Linear.LanraLor
                             Debug.WriteLine("Slot " + slotNumber + "Remove: Removed queued wave " + waveGen.ID);
                             addQueue.Remove(waveGen);
                         }
-                        rv = waveGen.ID == wgID;
+                        rv |= waveGen == currGen;
                         break;
                     case SlotPosition.Calculating:
                         Debug.WriteLine("Slot " + slotNumber + "Remove: Removed calculating wave " + waveGen.ID);
@@ -361,7 +369,7 @@ namespace Linear.LanraLor
                         Debug.WriteLine("Slot " + slotNumber + "Remove: Removed swapped wave " + waveGen.ID);
                         // Drops the pending result in calcBufferOut so it is never summed.
                         calcBufferEmpty = true;
-                        rv = waveGen.ID == wgID;
+                        rv |= waveGen == currGen;
                         break;
                     case SlotPosition.Summed:
                         Debug.WriteLine("Slot " + slotNumber + "Remove: Removed summed wave " + waveGen.ID);
@@ -375,7 +383,7 @@ namespace Linear.LanraLor
                         }
 
                         summedQueue.Clear();
-                        rv = waveGen.ID == wgID;
+                        rv |= waveGen == currGen;
                         // The next summed wave overwrites sumBuffer.
                         sumBufferEmpty = true;
                         break;

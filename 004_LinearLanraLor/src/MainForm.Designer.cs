@@ -1,0 +1,231 @@
+namespace Linear.LanraLor
+{
+    partial class MainForm
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.menuStrip = new System.Windows.Forms.MenuStrip();
+            this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.wavesMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.sineMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.noiseMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.multiChannelMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.clearMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolsMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.serialGeneratorMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.temperatureMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.installDriversMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.headerPanel = new System.Windows.Forms.Panel();
+            this.numSamplesLabel = new System.Windows.Forms.Label();
+            this.numSamplesUpdown = new Linear.UpdownTextBox();
+            this.sampleFrequencyLabel = new System.Windows.Forms.Label();
+            this.sampleFrequencyNumeric = new System.Windows.Forms.NumericUpDown();
+            this.columnsLabel = new System.Windows.Forms.Label();
+            this.centerColumnLabel = new System.Windows.Forms.Label();
+            this.bandwidthColumnLabel = new System.Windows.Forms.Label();
+            this.attenuationColumnLabel = new System.Windows.Forms.Label();
+            this.rowsPanel = new System.Windows.Forms.FlowLayoutPanel();
+            this.menuStrip.SuspendLayout();
+            this.headerPanel.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.sampleFrequencyNumeric)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // menuStrip
+            // 
+            this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileMenu,
+            this.wavesMenu,
+            this.toolsMenu});
+            this.menuStrip.Name = "menuStrip";
+            this.menuStrip.TabIndex = 0;
+            // 
+            // fileMenu
+            // 
+            this.fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.openMenuItem,
+            this.saveMenuItem,
+            this.exitMenuItem});
+            this.fileMenu.Name = "fileMenu";
+            this.fileMenu.Text = "&File";
+            this.openMenuItem.Name = "openMenuItem";
+            this.openMenuItem.Text = "&Open...";
+            this.openMenuItem.Click += new System.EventHandler(this.openMenuItem_Click);
+            this.saveMenuItem.Name = "saveMenuItem";
+            this.saveMenuItem.Text = "&Save...";
+            this.saveMenuItem.Click += new System.EventHandler(this.saveMenuItem_Click);
+            this.exitMenuItem.Name = "exitMenuItem";
+            this.exitMenuItem.Text = "E&xit";
+            this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
+            // 
+            // wavesMenu
+            // 
+            this.wavesMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.sineMenuItem,
+            this.noiseMenuItem,
+            this.multiChannelMenuItem,
+            this.clearMenuItem});
+            this.wavesMenu.Name = "wavesMenu";
+            this.wavesMenu.Text = "&Waves";
+            this.sineMenuItem.Name = "sineMenuItem";
+            this.sineMenuItem.Text = "Sine";
+            this.sineMenuItem.Click += new System.EventHandler(this.sineMenuItem_Click);
+            this.noiseMenuItem.Name = "noiseMenuItem";
+            this.noiseMenuItem.Text = "Noise";
+            this.noiseMenuItem.Click += new System.EventHandler(this.noiseMenuItem_Click);
+            this.multiChannelMenuItem.Name = "multiChannelMenuItem";
+            this.multiChannelMenuItem.Text = "Multi-Channel...";
+            this.multiChannelMenuItem.Click += new System.EventHandler(this.multiChannelMenuItem_Click);
+            this.clearMenuItem.Name = "clearMenuItem";
+            this.clearMenuItem.Text = "Clear";
+            this.clearMenuItem.Click += new System.EventHandler(this.clearMenuItem_Click);
+            // 
+            // toolsMenu
+            // 
+            this.toolsMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.serialGeneratorMenuItem,
+            this.temperatureMenuItem,
+            this.installDriversMenuItem});
+            this.toolsMenu.Name = "toolsMenu";
+            this.toolsMenu.Text = "&Tools";
+            this.serialGeneratorMenuItem.CheckOnClick = true;
+            this.serialGeneratorMenuItem.Name = "serialGeneratorMenuItem";
+            this.serialGeneratorMenuItem.Text = "Serial Generator";
+            this.serialGeneratorMenuItem.CheckedChanged += new System.EventHandler(this.serialGeneratorMenuItem_CheckedChanged);
+            this.temperatureMenuItem.Name = "temperatureMenuItem";
+            this.temperatureMenuItem.Text = "Temperature Calculator...";
+            this.temperatureMenuItem.Click += new System.EventHandler(this.temperatureMenuItem_Click);
+            this.installDriversMenuItem.Name = "installDriversMenuItem";
+            this.installDriversMenuItem.Text = "Install Drivers...";
+            this.installDriversMenuItem.Click += new System.EventHandler(this.installDriversMenuItem_Click);
+            // 
+            // headerPanel
+            // 
+            this.headerPanel.Controls.Add(this.numSamplesLabel);
+            this.headerPanel.Controls.Add(this.numSamplesUpdown);
+            this.headerPanel.Controls.Add(this.sampleFrequencyLabel);
+            this.headerPanel.Controls.Add(this.sampleFrequencyNumeric);
+            this.headerPanel.Controls.Add(this.columnsLabel);
+            this.headerPanel.Controls.Add(this.centerColumnLabel);
+            this.headerPanel.Controls.Add(this.bandwidthColumnLabel);
+            this.headerPanel.Controls.Add(this.attenuationColumnLabel);
+            this.headerPanel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.headerPanel.Name = "headerPanel";
+            this.headerPanel.Size = new System.Drawing.Size(460, 70);
+            this.headerPanel.TabIndex = 1;
+            this.numSamplesLabel.AutoSize = true;
+            this.numSamplesLabel.Location = new System.Drawing.Point(8, 6);
+            this.numSamplesLabel.Name = "numSamplesLabel";
+            this.numSamplesLabel.Text = "Number of Samples";
+            this.numSamplesUpdown.Location = new System.Drawing.Point(8, 22);
+            this.numSamplesUpdown.Name = "numSamplesUpdown";
+            this.numSamplesUpdown.Size = new System.Drawing.Size(150, 20);
+            this.numSamplesUpdown.TabIndex = 0;
+            this.sampleFrequencyLabel.AutoSize = true;
+            this.sampleFrequencyLabel.Location = new System.Drawing.Point(170, 6);
+            this.sampleFrequencyLabel.Name = "sampleFrequencyLabel";
+            this.sampleFrequencyLabel.Text = "Sample Frequency (MHz)";
+            this.sampleFrequencyNumeric.DecimalPlaces = 3;
+            this.sampleFrequencyNumeric.Location = new System.Drawing.Point(170, 22);
+            this.sampleFrequencyNumeric.Maximum = new decimal(new int[] { 100000, 0, 0, 0 });
+            this.sampleFrequencyNumeric.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+            this.sampleFrequencyNumeric.Name = "sampleFrequencyNumeric";
+            this.sampleFrequencyNumeric.Size = new System.Drawing.Size(130, 20);
+            this.sampleFrequencyNumeric.TabIndex = 1;
+            this.sampleFrequencyNumeric.Value = new decimal(new int[] { 2400, 0, 0, 0 });
+            this.columnsLabel.AutoSize = true;
+            this.columnsLabel.Location = new System.Drawing.Point(3, 52);
+            this.columnsLabel.Name = "columnsLabel";
+            this.columnsLabel.Text = "On   Type";
+            this.centerColumnLabel.AutoSize = true;
+            this.centerColumnLabel.Location = new System.Drawing.Point(128, 52);
+            this.centerColumnLabel.Name = "centerColumnLabel";
+            this.centerColumnLabel.Text = "Center (MHz)";
+            this.bandwidthColumnLabel.AutoSize = true;
+            this.bandwidthColumnLabel.Location = new System.Drawing.Point(244, 52);
+            this.bandwidthColumnLabel.Name = "bandwidthColumnLabel";
+            this.bandwidthColumnLabel.Text = "Bandwidth (MHz)";
+            this.attenuationColumnLabel.AutoSize = true;
+            this.attenuationColumnLabel.Location = new System.Drawing.Point(360, 52);
+            this.attenuationColumnLabel.Name = "attenuationColumnLabel";
+            this.attenuationColumnLabel.Text = "Attenuation (dB)";
+            // 
+            // rowsPanel
+            // 
+            this.rowsPanel.AutoScroll = true;
+            this.rowsPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.rowsPanel.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
+            this.rowsPanel.Name = "rowsPanel";
+            this.rowsPanel.TabIndex = 2;
+            this.rowsPanel.WrapContents = false;
+            // 
+            // MainForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(480, 400);
+            this.Controls.Add(this.rowsPanel);
+            this.Controls.Add(this.headerPanel);
+            this.Controls.Add(this.menuStrip);
+            this.MainMenuStrip = this.menuStrip;
+            this.Name = "MainForm";
+            this.Text = "LanraLor Signal Generator";
+            this.menuStrip.ResumeLayout(false);
+            this.menuStrip.PerformLayout();
+            this.headerPanel.ResumeLayout(false);
+            this.headerPanel.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.sampleFrequencyNumeric)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        #endregion
+
+        private System.Windows.Forms.MenuStrip menuStrip;
+        private System.Windows.Forms.ToolStripMenuItem fileMenu;
+        private System.Windows.Forms.ToolStripMenuItem openMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem wavesMenu;
+        private System.Windows.Forms.ToolStripMenuItem sineMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem noiseMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem multiChannelMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem clearMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem toolsMenu;
+        private System.Windows.Forms.ToolStripMenuItem serialGeneratorMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem temperatureMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem installDriversMenuItem;
+        private System.Windows.Forms.Panel headerPanel;
+        private System.Windows.Forms.Label numSamplesLabel;
+        private Linear.UpdownTextBox numSamplesUpdown;
+        private System.Windows.Forms.Label sampleFrequencyLabel;
+        private System.Windows.Forms.NumericUpDown sampleFrequencyNumeric;
+        private System.Windows.Forms.Label columnsLabel;
+        private System.Windows.Forms.Label centerColumnLabel;
+        private System.Windows.Forms.Label bandwidthColumnLabel;
+        private System.Windows.Forms.Label attenuationColumnLabel;
+        private System.Windows.Forms.FlowLayoutPanel rowsPanel;
+    }
+}
