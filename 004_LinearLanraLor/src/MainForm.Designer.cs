@@ -34,6 +34,9 @@ namespace Linear.LanraLor
             this.noiseMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.multiChannelMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.clearMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.plotMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.timePlotMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.spectrumMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolsMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.serialGeneratorMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.temperatureMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -58,6 +61,7 @@ namespace Linear.LanraLor
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileMenu,
             this.wavesMenu,
+            this.plotMenu,
             this.toolsMenu});
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.TabIndex = 0;
@@ -101,6 +105,20 @@ namespace Linear.LanraLor
             this.clearMenuItem.Name = "clearMenuItem";
             this.clearMenuItem.Text = "Clear";
             this.clearMenuItem.Click += new System.EventHandler(this.clearMenuItem_Click);
+            // 
+            // plotMenu
+            // 
+            this.plotMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.timePlotMenuItem,
+            this.spectrumMenuItem});
+            this.plotMenu.Name = "plotMenu";
+            this.plotMenu.Text = "&Plot";
+            this.timePlotMenuItem.Name = "timePlotMenuItem";
+            this.timePlotMenuItem.Text = "Time Plot";
+            this.timePlotMenuItem.Click += new System.EventHandler(this.timePlotMenuItem_Click);
+            this.spectrumMenuItem.Name = "spectrumMenuItem";
+            this.spectrumMenuItem.Text = "Spectrum";
+            this.spectrumMenuItem.Click += new System.EventHandler(this.spectrumMenuItem_Click);
             // 
             // toolsMenu
             // 
@@ -213,6 +231,9 @@ namespace Linear.LanraLor
         private System.Windows.Forms.ToolStripMenuItem noiseMenuItem;
         private System.Windows.Forms.ToolStripMenuItem multiChannelMenuItem;
         private System.Windows.Forms.ToolStripMenuItem clearMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem plotMenu;
+        private System.Windows.Forms.ToolStripMenuItem timePlotMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem spectrumMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsMenu;
         private System.Windows.Forms.ToolStripMenuItem serialGeneratorMenuItem;
         private System.Windows.Forms.ToolStripMenuItem temperatureMenuItem;

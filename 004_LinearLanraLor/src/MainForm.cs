@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,6 +28,10 @@ namespace Linear.LanraLor
         /// </summary>
         private int[] sizes = Enumerable.Range(10, 15).Select(i => 1 << i).ToArray();
         private int nextID = 0;
+        /// <summary>
+        /// Bits of a sample: 16 until a DAC gives its own.
+        /// </summary>
+        private int numBits = 16;
         /// <summary>
         /// True while the window changes rows itself, so their events do not reach the generator.
         /// </summary>
@@ -206,6 +211,50 @@ namespace Linear.LanraLor
             {
                 MessageBox.Show(this, ex.Message, "Generator");
             }
+        }
+        #endregion
+
+        #region Plots
+
+        /// <summary>
+        /// The data in counts of numBits bits; the generator's buffer is left as it is.
+        /// </summary>
+        private double[] toCounts(double[] data)
+        {
+            var counts = (double[])data.Clone();
+            SigGenMath.ScaleToCounts(counts, 1 << (numBits - 1), (1 << numBits) - 1);
+            return counts;
+        }
+
+        /// <summary>
+        /// The spectrum of the data over all N bins in dBFS, where a full-scale tone reads 0.
+        /// </summary>
+        public double[] Spectrum(double[] data)
+        {
+            var counts = toCounts(data);
+            var complexData = new double[2 * counts.Length];
+            for (int i = 0; i < counts.Length; ++i)
+                complexData[2 * i] = counts[i];
+            var mag = SigGenMath.ComplexToMag(KissFft.Forward(complexData));
+            for (int i = 0; i < mag.Length; ++i)
+                mag[i] /= mag.Length;
+            SigGenMath.DBFS(mag, 1 << (numBits - 1));
+            return mag;
+        }
+
+        private Point plotLocation
+        {
+            get { return new Point(Right, Top); }
+        }
+
+        private void timePlotMenuItem_Click(object sender, EventArgs e)
+        {
+            change(() => RequestData(data => TimePlot.Plot(toCounts(data), SampleFrequency, plotLocation, "Time Plot")));
+        }
+
+        private void spectrumMenuItem_Click(object sender, EventArgs e)
+        {
+            change(() => RequestData(data => FreqPlot.Plot(Spectrum(data), SampleFrequency, plotLocation, "Spectrum")));
         }
         #endregion
 
