@@ -7,8 +7,9 @@ dotnet build LanraLor.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 cd tests/bin/Debug/net48
 status=0
+rm -f results.xml
 mono "$runner" Tests.dll -noshadow -xml results.xml || status=$?
-passed=$(sed -n 's/.*<assembly [^>]* passed="\([0-9]*\)".*/\1/p' results.xml)
-failed=$(sed -n 's/.*<assembly [^>]* failed="\([0-9]*\)".*/\1/p' results.xml)
+passed=$(sed -n 's/.*<assembly [^>]* passed="\([0-9]*\)".*/\1/p' results.xml 2>/dev/null || true)
+failed=$(sed -n 's/.*<assembly [^>]* failed="\([0-9]*\)".*/\1/p' results.xml 2>/dev/null || true)
 echo "${passed:-0} passed, ${failed:-0} failed"
 exit $status

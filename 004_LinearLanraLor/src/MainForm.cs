@@ -4,7 +4,9 @@ using System.Globalization;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using Linear.FTSyncFifoDeviceNet;
 using PromptInstallDrivers;
 
 namespace Linear.LanraLor
@@ -32,6 +34,16 @@ namespace Linear.LanraLor
         /// Bits of a sample: 16 until a DAC gives its own.
         /// </summary>
         private int numBits = 16;
+        private IDAC dac;
+        private volatile bool connectCancelled;
+        /// <summary>
+        /// The on-chip pattern loaded from a file, null until one is.
+        /// </summary>
+        private OnChipPatternDetails filePattern;
+        /// <summary>
+        /// The largest buffer sent in one transfer; a larger one is streamed in pieces this size.
+        /// </summary>
+        private const int TransferSize = 1 << 16;
         /// <summary>
         /// True while the window changes rows itself, so their events do not reach the generator.
         /// </summary>
@@ -249,7 +261,7 @@ namespace Linear.LanraLor
 
         private void timePlotMenuItem_Click(object sender, EventArgs e)
         {
-            change(() => RequestData(data => TimePlot.Plot(toCounts(data), SampleFrequency, plotLocation, "Time Plot")));
+            change(() => RequestData(data => TimePlot.Plot(toCounts(data), SampleFrequency, plotLocation, "Time Plot", dualPortCheck.Checked)));
         }
 
         private void spectrumMenuItem_Click(object sender, EventArgs e)
@@ -308,6 +320,194 @@ namespace Linear.LanraLor
             var waves = File.ReadAllLines(path).Where(l => l.Trim().Length > 0).Select(WaveParams.LoadFromString).ToList();
             clearRows();
             addRows(waves);
+        }
+        #endregion
+
+        #region DAC
+
+        /// <summary>
+        /// Steps the header through the given sample counts, keeping the count nearest below the
+        /// current one.
+        /// </summary>
+        private void setSizes(int[] newSizes)
+        {
+            int index = Math.Max(0, Array.FindLastIndex(newSizes, n => n <= NumSamples));
+            sizes = newSizes;
+            numSamplesUpdown.Maximum = sizes.Length - 1;
+            numSamplesUpdown.Value = index;
+            numSamplesUpdown.UpdateCallback = i => sizes[i].ToString();
+            header_ValueChanged(this, EventArgs.Empty);
+        }
+
+        private void connectButton_Click(object sender, EventArgs e)
+        {
+            if (dac != null)
+                dac.Dispose();
+            dac = null;
+            dacControlsPanel.Enabled = false;
+            connectButton.Enabled = false;
+            cancelConnectButton.Enabled = true;
+            connectProgress.Value = 0;
+            dacNameLabel.Text = "Connecting...";
+            connectCancelled = false;
+            new Thread(() => DAC.Connect(
+                progress => BeginInvoke((Action)(() => connectProgress.Value = progress)),
+                () => connectCancelled,
+                (connected, error) => BeginInvoke((Action)(() => connectFinished(connected, error)))))
+            { IsBackground = true }.Start();
+        }
+
+        private void cancelConnectButton_Click(object sender, EventArgs e)
+        {
+            connectCancelled = true;
+        }
+
+        /// <summary>
+        /// Takes the connected DAC, or shows why there is none and offers the driver when no board
+        /// was found.
+        /// </summary>
+        private void connectFinished(IDAC connected, Exception error)
+        {
+            connectButton.Enabled = true;
+            cancelConnectButton.Enabled = false;
+            if (error != null)
+            {
+                dacNameLabel.Text = error is NoDeviceException ? "No board found" : error.Message;
+                if (error is NoDeviceException)
+                    installDriversMenuItem_Click(this, EventArgs.Empty);
+                return;
+            }
+            dac = connected;
+            dacNameLabel.Text = dac.Name;
+            dacControlsPanel.Enabled = true;
+            showRegisters();
+            setSizes(dac.Sizes);
+        }
+
+        private void showRegisters()
+        {
+            var registers = DAC.GetRegisterParams(dac.ReadAll());
+            isInternalChange = true;
+            devicePowerCheck.Checked = registers.DevicePoweredUp;
+            dacPowerCheck.Checked = registers.DacPoweredUp;
+            dataEnableCheck.Checked = registers.DacDataEnabled;
+            tempReadCheck.Checked = registers.TempReadEnabled;
+            gainUpdown.Value = registers.GainAdjust;
+            isInternalChange = false;
+            Func<bool, string> onOff = on => on ? "on" : "off";
+            registerStatusLabel.Text = string.Format("Clock {0}, LVDS clock {1}, LMX {2}, {3} bits",
+                onOff(registers.ClockPresent), onOff(registers.LvdsClockPresent), onOff(registers.LmxEnabled), registers.NumBits);
+            numBits = registers.NumBits;
+        }
+
+        /// <summary>
+        /// Writes through the DAC and shows its registers as read back.
+        /// </summary>
+        private void writeDac(Action write)
+        {
+            if (isInternalChange)
+                return;
+            try
+            {
+                write();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "DAC");
+            }
+            showRegisters();
+        }
+
+        private void devicePowerCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            writeDac(() => dac.PowerUpDevice(devicePowerCheck.Checked));
+        }
+
+        private void dacPowerCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            writeDac(() => dac.PowerUpDac(dacPowerCheck.Checked));
+        }
+
+        private void dataEnableCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            writeDac(() => dac.EnableData(dataEnableCheck.Checked));
+        }
+
+        private void tempReadCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            writeDac(() => dac.EnableTemperatureRead(tempReadCheck.Checked));
+        }
+
+        private void gainUpdown_ValueChanged(object sender, EventArgs e)
+        {
+            writeDac(() => dac.AdjustGain((byte)gainUpdown.Value));
+        }
+
+        /// <summary>
+        /// Sends the data in counts of the DAC's bits when its FPGA is ready, streamed when it is
+        /// larger than one transfer, and shows the FPGA's status.
+        /// </summary>
+        public FpgaStatus SendToDac(double[] data)
+        {
+            var samples = toCounts(data).Select(c => (short)c).ToArray();
+            var status = dac.GetFpgaStatus();
+            if (status == FpgaStatus.OK && samples.Length <= TransferSize)
+                status = dac.SendToFPGA(samples, dualPortCheck.Checked);
+            else if (status == FpgaStatus.OK)
+            {
+                status = dac.StartSendToFPGA(samples.Length, dualPortCheck.Checked);
+                for (int i = 0; status == FpgaStatus.OK && i < samples.Length; i += TransferSize)
+                    dac.MiddleSendToFPGA(samples.Skip(i).Take(TransferSize).ToArray());
+                if (status == FpgaStatus.OK)
+                    dac.FinishSendToFPGA();
+            }
+            fpgaStatusLabel.Text = "FPGA: " + status;
+            return status;
+        }
+
+        private void sendButton_Click(object sender, EventArgs e)
+        {
+            change(() => RequestData(data => writeDac(() => SendToDac(data))));
+        }
+
+        private void loadPatternButton_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                var pattern = new OnChipPatternDetails();
+                try
+                {
+                    pattern.LoadPatternFile(dialog.FileName);
+                    filePattern = pattern;
+                    onChipCombo.SelectedIndex = onChipCombo.Items.IndexOf("File");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, "On-Chip Pattern");
+                }
+            }
+        }
+
+        private void sendOnChipButton_Click(object sender, EventArgs e)
+        {
+            var pattern = filePattern;
+            if (onChipCombo.Text != "File")
+            {
+                pattern = new OnChipPatternDetails();
+                int cycles = (int)cyclesNumeric.Value;
+                if (onChipCombo.Text == "Sine")
+                    pattern.SineWave(cycles, numBits);
+                else if (onChipCombo.Text == "Square")
+                    pattern.SquareWave(cycles, numBits);
+                else
+                    pattern.TriangleWave(cycles, numBits);
+            }
+            if (pattern == null)
+                MessageBox.Show(this, "Load a pattern file first.", "On-Chip Pattern");
+            else
+                writeDac(() => dac.SendToOnChip(pattern.Data));
         }
         #endregion
 

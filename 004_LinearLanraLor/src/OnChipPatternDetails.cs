@@ -14,6 +14,14 @@ namespace Linear.LanraLor
         private const int NumPatternSamples = 64;
         private const int FullScale = (1 << 15) - 1;
 
+        /// <summary>
+        /// The 64 samples, as SendToOnChip takes them.
+        /// </summary>
+        public short[] Data
+        {
+            get { return data; }
+        }
+
         public void SineWave(int numCycles, int numBits)
         {
             // Samples are computed at 16-bit full scale and then arithmetic-shifted down, so

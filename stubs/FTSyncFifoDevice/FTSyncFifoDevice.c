@@ -4,8 +4,9 @@
  * DAC class (004_LinearLanraLor/src/DAC.cs):
  *   SPI registers: 1 power (bit0 device, bit1 DAC), 2 clocks (bit0 clock, bit1 LVDS clock),
  *     3 data enable, 4 gain adjust, 5 temperature readout, 6 LMX enable, 7 number of bits;
- *   FPGA registers: 0 status (bit0 loaded, bit1 clock locked), 1 control (bit0 dual port,
- *     bit1 playing), 2..5 sample count, LSB first;
+ *   FPGA registers: 0 status (bit0 loaded; 0 while the FPGA is held in reset), 1 control
+ *     (bit0 dual port, bit1 playing), 2..5 sample count, LSB first;
+ *   SPI registers 0x20..0x9F: the on-chip pattern, 64 samples LSB first;
  *   I2C: an EEPROM at 0x50 holding the board ID string "name,memory depth in samples".
  * It opens in MPSSE mode (registers); FIFO transfers need FIFO mode and are looped back, so what
  * was sent can be received again.
@@ -75,7 +76,7 @@ static void *openBoard(void)
     board.spi[2] = 0x03;
     board.spi[6] = 0x01;
     board.spi[7] = 16;
-    board.fpga[0] = 0x03;
+    board.fpga[0] = 0x01;
     board.open = 1;
     board.mode = MPSSE;
     board.fifoLen = 0;
@@ -210,7 +211,9 @@ int LFT_FPGASetReset(void *device, int pinState)
 {
     int e = check(device, MPSSE);
     if (e == OK && pinState == 0)
-        memset(board.fpga + 1, 0, sizeof(board.fpga) - 1);
+        memset(board.fpga, 0, sizeof(board.fpga));
+    else if (e == OK)
+        board.fpga[0] = 0x01;
     return e;
 }
 
