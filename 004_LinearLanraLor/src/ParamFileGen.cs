@@ -33,8 +33,8 @@ namespace Linear.LanraLor
 
         public override bool Generate(double[] data, double sampleFrequency, Random rng, RemoveFunction remFun)
         {
-            // Attenuation is a power ratio here (FromDB), while sine and noise use FromDB20 for
-            // amplitude; 30 dB gives a power of 0.001.
+            // Attenuation is a power ratio here (FromDB), as for noise, while sine uses FromDB20
+            // for amplitude; 30 dB gives a power of 0.001.
             double power = Utils.Signal.FromDB(-WaveParams.Attenuation);
             // Ripple becomes the ratio between the largest and smallest per-bin random power in
             // the band.
