@@ -450,16 +450,19 @@ namespace Linear.LanraLor
         public FpgaStatus SendToDac(double[] data)
         {
             var samples = toCounts(data).Select(c => (short)c).ToArray();
-            var status = dac.GetFpgaStatus();
-            if (status == FpgaStatus.OK && samples.Length <= TransferSize)
+            // Both sends check GetFpgaStatus first and hand it back instead of sending.
+            FpgaStatus status;
+            if (samples.Length <= TransferSize)
                 status = dac.SendToFPGA(samples, dualPortCheck.Checked);
-            else if (status == FpgaStatus.OK)
+            else
             {
                 status = dac.StartSendToFPGA(samples.Length, dualPortCheck.Checked);
-                for (int i = 0; status == FpgaStatus.OK && i < samples.Length; i += TransferSize)
-                    dac.MiddleSendToFPGA(samples.Skip(i).Take(TransferSize).ToArray());
                 if (status == FpgaStatus.OK)
+                {
+                    for (int i = 0; i < samples.Length; i += TransferSize)
+                        dac.MiddleSendToFPGA(samples.Skip(i).Take(TransferSize).ToArray());
                     dac.FinishSendToFPGA();
+                }
             }
             fpgaStatusLabel.Text = "FPGA: " + status;
             return status;
