@@ -48,7 +48,7 @@ namespace Tests
             {
                 foreach (Form box in Application.OpenForms)
                 {
-                    if (box.Text != title || !box.Modal)
+                    if (box.Text != title || !box.Modal || box.DialogResult != DialogResult.None)
                         continue;
                     timer.Dispose();
                     var field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -114,10 +114,15 @@ namespace Tests
         public void OutOfMemoryTellsTheUserAndTakesTheWavesOut()
         {
             var form = Window();
+            form.Show();
             form.OpenWaves(WaveList(Sine(0, 10e3), Sine(1, 20e3)));
             var message = Answer("Out of Memory", DialogResult.OK);
+            var again = Answer("Out of Memory", DialogResult.OK);
+            // another slot's report, coming in while the message shows
+            form.BeginInvoke((Action)(() => form.HandleOutOfMemory(1)));
             form.HandleOutOfMemory(0);
             Assert.NotNull(message());
+            Assert.Null(again());
             Assert.All(form.Rows, r => Assert.False(r.Checked));
             Assert.Equal(new double[1024], Request(form.RequestData));
         }

@@ -136,16 +136,19 @@ namespace Linear.LanraLor
         }
 
         /// <summary>
-        /// Tells the user, cancels the generator and unchecks the waves.
+        /// Tells the user, cancels the generator and unchecks the waves, once:
+        /// the other slots' reports, coming in while the message shows, find no wave checked.
         /// </summary>
         public void HandleOutOfMemory(int index)
         {
-            MessageBox.Show(this, "Out of memory: the waves were taken out of the generator. Choose fewer samples.", "Out of Memory");
+            if (!Rows.Any(r => r.Checked))
+                return;
             cancelGenerator();
             isInternalChange = true;
             foreach (var row in Rows)
                 row.Checked = false;
             isInternalChange = false;
+            MessageBox.Show(this, "Out of memory: the waves were taken out of the generator. Choose fewer samples.", "Out of Memory");
         }
 
         #region Generator
