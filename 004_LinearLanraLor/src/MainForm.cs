@@ -463,7 +463,11 @@ namespace Linear.LanraLor
                 if (status == FpgaStatus.OK)
                 {
                     for (int i = 0; i < samples.Length; i += TransferSize)
-                        dac.MiddleSendToFPGA(samples.Skip(i).Take(TransferSize).ToArray());
+                    {
+                        var chunk = new short[Math.Min(TransferSize, samples.Length - i)];
+                        Array.Copy(samples, i, chunk, 0, chunk.Length);
+                        dac.MiddleSendToFPGA(chunk);
+                    }
                     dac.FinishSendToFPGA();
                 }
             }
