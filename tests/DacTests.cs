@@ -156,7 +156,7 @@ namespace Tests
             pattern.SquareWave(2, 16);
             Assert.Equal(new short[] { 32767, -32767, 32767, -32767 }, new[] { 0, 16, 32, 48 }.Select(i => pattern.Data[i]));
             pattern.TriangleWave(1, 16);
-            Assert.Equal(new short[] { 0, 8191, 16383, -32767 }, new[] { 0, 8, 16, 32 }.Select(i => pattern.Data[i]));
+            Assert.Equal(new short[] { 0, 16383, 32767, 16383 }, new[] { 0, 16, 32, 48 }.Select(i => pattern.Data[i]));
         }
 
         [Fact]

@@ -33,11 +33,16 @@ namespace Tests
             var envelope = new BSHEnvelope(2);
             envelope.Frequencies[1] = 1;
             envelope.Powers[0] = envelope.Powers[1] = 1;
-            SigGenMath.GenerateMaskedSignal(data, 4096, 500, 100, 0.25, 1, envelope, new Random(2));
-            // Bins 450 to 551 less the one-bin shift of the head.
+            // Two hertz a bin: centre bin 500 and 50 bins each side.
+            SigGenMath.GenerateMaskedSignal(data, 8192, 1000, 200, 0.25, 1, envelope, new Random(2));
             for (int bin = 1; bin < 2048; ++bin)
-                Assert.Equal(bin >= 449 && bin <= 550 ? 0.5 : 0, Amplitude(data, bin), 9);
-            Assert.Throws<ArgumentException>(() => SigGenMath.GenerateMaskedSignal(data, 4096, 20, 100, 1, 1, envelope, new Random()));
+                Assert.Equal(bin >= 450 && bin <= 550 ? 0.5 : 0, Amplitude(data, bin), 9);
+            SigGenMath.GenerateMaskedSignal(data, 8192, 100, 200, 0.25, 1, envelope, new Random(2));
+            Assert.NotEqual(0, Amplitude(data, 0), 9);
+            Assert.Equal(0, Amplitude(data, 101), 9);
+            Assert.Throws<ArgumentException>(() => SigGenMath.GenerateMaskedSignal(data, 8192, 40, 200, 1, 1, envelope, new Random()));
+            // Bins 1950 to 2050 pass the Nyquist bin, 2048.
+            Assert.Throws<ArgumentException>(() => SigGenMath.GenerateMaskedSignal(data, 8192, 4000, 200, 1, 1, envelope, new Random()));
         }
 
         [Fact]
@@ -96,8 +101,17 @@ namespace Tests
         [Fact]
         public void MaxBandwidthIsSetByTheNearerOfZeroAndNyquist()
         {
-            Assert.Equal(2 * FrequencyControl.MakeCoherent(65536, 2400e6, 100e6, true), SigGenMath.GetMaxBandwidth(65536, 2400e6, 100e6));
-            Assert.Equal(2 * FrequencyControl.MakeCoherent(65536, 2400e6, 200e6, true), SigGenMath.GetMaxBandwidth(65536, 2400e6, 1000e6));
+            const double bin = 2400e6 / 65536;
+            // 100 MHz is 2730.67 bins from DC, 1000 MHz 5461.33 bins from Nyquist.
+            Assert.Equal(2 * 2730 * bin, SigGenMath.GetMaxBandwidth(65536, 2400e6, 100e6));
+            Assert.Equal(2 * 5461 * bin, SigGenMath.GetMaxBandwidth(65536, 2400e6, 1000e6));
+            // The limits near DC and near Nyquist, also half a bin off one, are bands that the
+            // generator accepts.
+            var envelope = new BSHEnvelope(2);
+            envelope.Frequencies[1] = 1;
+            foreach (var distance in new[] { 10.04e6, 274.5 * bin })
+                foreach (var centre in new[] { distance, 1200e6 - distance })
+                    SigGenMath.GenerateMaskedSignal(new double[65536], 2400e6, centre, SigGenMath.GetMaxBandwidth(65536, 2400e6, centre), 1, 1, envelope, new Random(1));
         }
 
         [Fact]

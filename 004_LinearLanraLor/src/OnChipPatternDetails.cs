@@ -62,10 +62,8 @@ namespace Linear.LanraLor
             {
                 var x = (double)i / NumPatternSamples * numCycles;
                 var z = x - Math.Floor(x);
-                // The second half uses -2z, so the value jumps from near +FullScale to near
-                // -FullScale at mid-cycle and then heads back toward -2·FullScale·z; the cast
-                // truncates toward zero.
-                data[i] = (short)(FullScale * (z < 0.5 ? (2 * z) : (-2 * z)));
+                // The second half falls back from FullScale to 0; the cast truncates toward zero.
+                data[i] = (short)(FullScale * (z < 0.5 ? (2 * z) : (2 - 2 * z)));
 
                 if (shift != 0)
                     data[i] >>= shift;

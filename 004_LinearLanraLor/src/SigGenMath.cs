@@ -189,13 +189,12 @@ namespace Linear.LanraLor
             centerBin = centerBin % nData;
             if (centerBin > nData / 2)
                 centerBin = nData - centerBin;
-            // The band spans centre ± halfWidth bins; e.g. fs 1000, N 1000, bandwidth 20 gives
-            // halfWidth 10 and bins 90..101 around centre 100.
+            // The band spans centre ± halfWidth bins, both ends included; e.g. fs 1000, N 1000,
+            // bandwidth 20 gives halfWidth 10 and bins 90..110 around centre 100.
             int halfWidth = (int)Math.Round(bandwidth / (2 * binSize));
             int indBegin = centerBin - halfWidth;
-            int indEnd = centerBin + halfWidth + 1;
-            // The upper bound is compared with sampleFreq/2 in hertz rather than with a bin count.
-            if (indBegin < 0 || indEnd > sampleFreq / 2)
+            int indEnd = centerBin + halfWidth;
+            if (indBegin < 0 || indEnd > nData / 2)
                 throw new ArgumentException("frequency and bandwidth out of range");
 
             return new Tuple<int, int>(indBegin, indEnd);
@@ -334,16 +333,13 @@ namespace Linear.LanraLor
         {
             int nSamps = data.Length;
             var fIdx = frequenciesToIndices(nSamps, sampleFreq, centerFreq, bandwidth);
-            // Item2 is already one past the upper bin, so this count is one more than the band
-            // width.
             int numFrequencies = fIdx.Item2 - fIdx.Item1 + 1;   // +1 because fIdx.Item2 is "inclusive"
 
             double[] interpPowers = null;
             if (envelope != null)
                 interpPowers = interpolateEnvelope(envelope, numFrequencies, new double[numFrequencies]);
 
-            // Indices are shifted down one bin before the magnitudes are filled.
-            var fftMag = makeBartSimpsonHead(nSamps, new double[nSamps], fIdx.Item1 - 1, fIdx.Item2 - 1,
+            var fftMag = makeBartSimpsonHead(nSamps, new double[nSamps], fIdx.Item1, fIdx.Item2,
                 minMaxRatio, power, interpPowers, rng);
 
             // generate white noise in phase
@@ -425,15 +421,17 @@ namespace Linear.LanraLor
         public static double GetMaxBandwidth(int numSamples, double sampleFrequency, double centerFrequency)
         {
             var fnyq = sampleFrequency / 2;
-            // Bandwidth is limited by whichever of DC or Nyquist lies nearer the centre frequency.
+            var binWidth = Utils.FrequencyControl.GetBinWidth(numSamples, sampleFrequency);
+            // Bandwidth is limited by whichever of DC or Nyquist lies nearer the centre frequency,
+            // in whole bins rounded down so that the band never passes either.
             if (centerFrequency > fnyq / 2)
             {
-                var maxBW = 2 * (Utils.FrequencyControl.MakeCoherent(numSamples, sampleFrequency, fnyq - centerFrequency, true));
+                var maxBW = 2 * Math.Floor((fnyq - centerFrequency) / binWidth) * binWidth;
                 return maxBW;
             }
             else
             {
-                var maxBW = 2 * (Utils.FrequencyControl.MakeCoherent(numSamples, sampleFrequency, centerFrequency, true));
+                var maxBW = 2 * Math.Floor(centerFrequency / binWidth) * binWidth;
                 return maxBW;
             }
         }
