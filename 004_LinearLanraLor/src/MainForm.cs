@@ -45,7 +45,8 @@ namespace Linear.LanraLor
         /// </summary>
         private const int TransferSize = 1 << 16;
         /// <summary>
-        /// True while the window changes rows itself, so their events do not reach the generator.
+        /// True while the window changes rows or the header itself, so their events do not reach the
+        /// generator.
         /// </summary>
         private bool isInternalChange = false;
 
@@ -336,9 +337,13 @@ namespace Linear.LanraLor
         {
             int index = Math.Max(0, Array.FindLastIndex(newSizes, n => n <= NumSamples));
             sizes = newSizes;
+            // A lowered Maximum or a new Value raises the header's event; the restart is done once
+            // below.
+            isInternalChange = true;
             numSamplesUpdown.Maximum = sizes.Length - 1;
             numSamplesUpdown.Value = index;
             numSamplesUpdown.UpdateCallback = i => sizes[i].ToString();
+            isInternalChange = false;
             header_ValueChanged(this, EventArgs.Empty);
         }
 
@@ -525,6 +530,8 @@ namespace Linear.LanraLor
 
         private void header_ValueChanged(object sender, EventArgs e)
         {
+            if (isInternalChange)
+                return;
             foreach (var row in Rows)
                 row.SetNumSamplesAndSampleFreq(NumSamples, SampleFrequency);
             change(restartGenerator);
