@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Linear;
 using Xunit;
 
@@ -44,7 +45,16 @@ namespace Tests
         {
             Assert.Equal(new double[] { 0, 1, 2, 3, 4, 3, 2, 1 }, KissFft.UnfoldReal(new double[] { 0, 1, 2, 3, 4 }));
             var c = KissFft.UnfoldComplex(new double[] { 1, 9, 2, 3, 4, 5, 6, 7, 8, 9 });
-            Assert.Equal(new double[] { 1, 0, 2, 3, 4, 5, 6, 7, 8, 0, 6, 7, 4, 5, 2, 3, 0, 0, 0, 0 }, c);
+            Assert.Equal(new double[] { 1, 0, 2, 3, 4, 5, 6, 7, 8, 0, 6, -7, 4, -5, 2, -3, 0, 0, 0, 0 }, c);
+            // The unfolded half spectrum of a real signal transforms back to that signal.
+            var x = new double[] { 1, 2, 0, -1, 3, 0.5, -2, 4 };
+            var full = KissFft.UnfoldComplex(KissFft.ForwardReal(x));
+            var back = KissFft.Inverse(full.Take(16).ToArray());
+            for (int i = 0; i < x.Length; ++i)
+            {
+                Assert.Equal(x[i] * 8, back[2 * i], 9);
+                Assert.Equal(0, back[2 * i + 1], 9);
+            }
         }
 
         [Fact]

@@ -40,6 +40,9 @@ namespace Tests
             SigGenMath.GenerateMaskedSignal(data, 8192, 100, 200, 0.25, 1, envelope, new Random(2));
             Assert.NotEqual(0, Amplitude(data, 0), 9);
             Assert.Equal(0, Amplitude(data, 101), 9);
+            // With no envelope the band is flat.
+            SigGenMath.GenerateMaskedSignal(data, 8192, 1000, 200, 0.25, 1, null, new Random(2));
+            Assert.Equal(new[] { 0.5, 0.5, 0 }, new[] { 450, 550, 551 }.Select(bin => Math.Round(Amplitude(data, bin), 9)));
             Assert.Throws<ArgumentException>(() => SigGenMath.GenerateMaskedSignal(data, 8192, 40, 200, 1, 1, envelope, new Random()));
             // Bins 1950 to 2050 pass the Nyquist bin, 2048.
             Assert.Throws<ArgumentException>(() => SigGenMath.GenerateMaskedSignal(data, 8192, 4000, 200, 1, 1, envelope, new Random()));
@@ -67,9 +70,13 @@ namespace Tests
         {
             var data = new double[8];
             SigGenMath.GenerateSquareWave(data, 1, 2);
-            Assert.Equal(new double[] { -2, -2, -2, 2, -2, -2, -2, 2 }, data);
+            Assert.Equal(new double[] { -2, -2, -2, -2, -2, 2, 2, 2 }, data);
             SigGenMath.GenerateTriangleWave(data, 1, 1);
-            Assert.Equal(new double[] { -1, 0, 1, 0, -1, 0, 1, 0 }, data);
+            Assert.Equal(new double[] { -1, -0.5, 0, 0.5, 1, 0.5, 0, -0.5 }, data);
+            // Past sample 524288, sample times cycles no longer fits in an int.
+            var big = new double[1 << 20];
+            SigGenMath.GenerateTriangleWave(big, 4096, 1);
+            Assert.Equal(new double[] { 0, 1 }, new[] { big[(1 << 19) + 64], big[(1 << 19) + 128] });
             SigGenMath.GenerateSineWave(data, 2, 1);
             Assert.Equal(new double[] { 0, 1, 0, -1, 0, 1, 0, -1 }, data.Select(x => Math.Round(x, 9)));
         }

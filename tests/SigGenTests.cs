@@ -135,6 +135,9 @@ namespace Tests
             Assert.Throws<Exception>(() => serial.AddWave(Sine(4, 40)));
             Assert.True(PumpUntil(() => data != null));
             AssertTones(data, 10);
+            // A new sample count makes the last result stale.
+            serial.SetNumSamplesAndSampleFreq(2 * N, 2 * N);
+            Assert.Equal(2 * N, Request(serial.RequestData).Length);
         }
     }
 }

@@ -142,7 +142,7 @@ namespace Linear.Utils {
             while(this.maxFrequency > maxFrequency) {
                 this.maxFrequency -= 2 * binWidth;
             }
-            this.frequency = MakeCoherent(numSamples, sampleFrequency, frequency, forceOddBin);
+            this.frequency = MakeCoherent(numSamples, sampleFrequency, Math.Min(frequency, maxFrequency), forceOddBin);
             // A snapped frequency may round above the snapped maximum, so it is clamped to that
             // maximum, which is itself a coherent bin.
             if (this.frequency > this.maxFrequency) {

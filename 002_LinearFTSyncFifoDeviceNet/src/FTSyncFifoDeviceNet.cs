@@ -338,7 +338,8 @@ namespace Linear.FTSyncFifoDeviceNet {
             data[idx] = 0x00; // Cap off the array with a null.
 
             // A zero return means nothing matched or opening failed, and the reason is only
-            // available through LFT_GetErrorInfo.
+            // available through LFT_GetErrorInfo. A handle already held is closed first.
+            Close();
             device = LFT_OpenByDescription(data);
             if (device == IntPtr.Zero) {
                 StringBuilder message = new StringBuilder(LFT_MaxErrChars);
@@ -352,6 +353,7 @@ namespace Linear.FTSyncFifoDeviceNet {
         /// <param name="serialNumber"></param>
         public void OpenBySerialNumber(String serialNumber) {
             // The string is marshalled as ANSI per the CharSet on the import.
+            Close();
             device = LFT_OpenBySerialNumber(serialNumber);
             if (device == IntPtr.Zero) {
                 StringBuilder message = new StringBuilder(LFT_MaxErrChars);

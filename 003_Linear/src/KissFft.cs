@@ -203,14 +203,14 @@ namespace Linear
             if((complexLength/2)%2==0) throw new System.ArgumentException("Expected 2^n + 1 samples");
             complexLength -= 2;
 
-            // Pairs are mirrored about the middle pair while keeping re,im order. No conjugate is
-            // applied. With complexLength=8, pair 2,3 is copied to 14,15.
+            // Pairs are mirrored about the middle pair as their conjugates, so the full spectrum of
+            // a real signal is Hermitian. With complexLength=8, pair 2,3 is copied to 14,15 as 2,-3.
             for (int i=2; i<complexLength; i+=2)
             {
                 newData[i] = freqData[i];
                 newData[i+1] = freqData[i+1];
                 newData[2 * complexLength - i] = freqData[i];
-                newData[2 * complexLength - i + 1] = freqData[i+1];
+                newData[2 * complexLength - i + 1] = -freqData[i+1];
             }
             // Only the real parts of the first and middle pairs are copied here. Their imaginary
             // slots come from the caller's buffer, or are zero when the buffer is freshly

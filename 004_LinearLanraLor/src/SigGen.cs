@@ -108,7 +108,9 @@ namespace Linear.LanraLor
             else if (runState == RunState.Stopped)
                 startSlots();
 
-            waveGenDict.Add(waveParams, currentSlot.NewWave(waveParams));
+            // Locked against ResetWave, which a slot thread calls.
+            lock (waveGenDict)
+                waveGenDict.Add(waveParams, currentSlot.NewWave(waveParams));
 
             // Spreads waves round-robin. With four slots the fifth wave goes back to slot 0.
             rotateSlot();
@@ -116,11 +118,18 @@ namespace Linear.LanraLor
 
         /// <summary>
         /// Called from a slot thread when it re-queues an already summed wave, so a later
-        /// RemoveWave deletes the new generator rather than the old one.
+        /// RemoveWave deletes the new generator rather than the old one. A wave that RemoveWave
+        /// took out meanwhile has its new generator deleted instead.
         /// </summary>
         public void ResetWave(WaveParams waveParams, WaveGen waveGen)
         {
-            waveGenDict[waveParams] = waveGen;
+            lock (waveGenDict)
+            {
+                if (waveGenDict.ContainsKey(waveParams))
+                    waveGenDict[waveParams] = waveGen;
+                else
+                    slots[waveGen.Slot].DeleteWave(waveGen);
+            }
         }
 
         public void Cancel()
@@ -152,13 +161,16 @@ namespace Linear.LanraLor
                 startSlots();
 
             // Parameters that were never added are ignored.
-            if (waveGenDict.ContainsKey(waveParams))
+            lock (waveGenDict)
             {
-                var waveGen = waveGenDict[waveParams];
-                var slot = slots[waveGen.Slot];
-                slot.DeleteWave(waveGen);
+                if (waveGenDict.ContainsKey(waveParams))
+                {
+                    var waveGen = waveGenDict[waveParams];
+                    var slot = slots[waveGen.Slot];
+                    slot.DeleteWave(waveGen);
 
-                waveGenDict.Remove(waveParams);
+                    waveGenDict.Remove(waveParams);
+                }
             }
         }
 

@@ -152,9 +152,9 @@ namespace Linear.LanraLor
             int numSamples = data.Length;
             for (int i = 0; i < numSamples; ++i)
             {
-                // Each cycle is mapped to two units of temp; the fractional part times 4 then
-                // folds above 2, giving a ramp from -1 up to +1 and back.
-                double temp = (2 * i * numCycles) / (double)numSamples;
+                // Each cycle is one unit of temp; the fractional part times 4 then folds above 2,
+                // giving a ramp from -1 up to +1 and back.
+                double temp = (i * (double)numCycles) / numSamples;
                 temp = 4 * (temp - Math.Truncate(temp));
                 if (temp > 2)
                     temp = 4 - temp;
@@ -168,9 +168,8 @@ namespace Linear.LanraLor
             int numSamples = data.Length;
             for (int i = 0; i < numSamples; ++i)
             {
-                // The doubled count means this produces 2·numCycles square periods across the
-                // buffer, low in each first half.
-                double temp = (2 * i * numCycles) / (double)numSamples;
+                // numCycles square periods across the buffer, low in each first half.
+                double temp = (i * (double)numCycles) / numSamples;
                 temp -= Math.Truncate(temp);
                 if (temp > .5)
                     data[i] = amplitude;
@@ -305,8 +304,8 @@ namespace Linear.LanraLor
             for (int i = 0; i < n; ++i)
             {
                 // Each bin gets a uniformly random power between amin and amax, and its amplitude
-                // is that root scaled by the envelope value; a null envelope throws here.
-                fftMag[i + nBeg] = Math.Sqrt(r[i] * adif + amin) * envelopePowers[i];
+                // is that root scaled by the envelope value; a null envelope leaves the band flat.
+                fftMag[i + nBeg] = Math.Sqrt(r[i] * adif + amin) * (envelopePowers == null ? 1 : envelopePowers[i]);
             }
 
             return fftMag;

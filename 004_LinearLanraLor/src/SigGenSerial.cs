@@ -59,8 +59,12 @@ namespace Linear.LanraLor
                 Array.Clear(data, 0, numSamples);
             }
             
-            // Synchronized with other thread.
-            foreach (var waveParams in waveParamsDict.Values)
+            // Synchronized with other thread: the waves are copied under the lock that the GUI
+            // thread takes to change them.
+            List<WaveParams> waves;
+            lock (waveParamsDict)
+                waves = new List<WaveParams>(waveParamsDict.Values);
+            foreach (var waveParams in waves)
             {
                 if (workerTask.CancellationPending)
                 {
@@ -157,7 +161,8 @@ namespace Linear.LanraLor
             // Synchronized with other thread.
             dataValid = false;
             // Throws on a duplicate ID before the worker is restarted.
-            waveParamsDict.Add(waveParams.ID, waveParams);
+            lock (waveParamsDict)
+                waveParamsDict.Add(waveParams.ID, waveParams);
             restartWorker();
         }
 
@@ -165,8 +170,9 @@ namespace Linear.LanraLor
         {
             refuseWhileWaiting();
             dataValid = false;
-            foreach (var waveParam in waveParams)
-                waveParamsDict.Add(waveParam.ID, waveParam);
+            lock (waveParamsDict)
+                foreach (var waveParam in waveParams)
+                    waveParamsDict.Add(waveParam.ID, waveParam);
 
             restartWorker();
         }
@@ -176,7 +182,8 @@ namespace Linear.LanraLor
             refuseWhileWaiting();
             // Synchronized with other thread.
             dataValid = false;
-            waveParamsDict.Remove(waveParams.ID);
+            lock (waveParamsDict)
+                waveParamsDict.Remove(waveParams.ID);
             restartWorker();
         }
 
@@ -184,15 +191,17 @@ namespace Linear.LanraLor
         {
             refuseWhileWaiting();
             dataValid = false;
-            foreach (var waveParam in waveParams)
-                waveParamsDict.Remove(waveParam.ID);
+            lock (waveParamsDict)
+                foreach (var waveParam in waveParams)
+                    waveParamsDict.Remove(waveParam.ID);
 
             restartWorker();
         }
 
         public void Cancel()
         {
-            waveParamsDict.Clear();
+            lock (waveParamsDict)
+                waveParamsDict.Clear();
             dataValid = false;
             // Does not wait for the worker; a pending callback later receives null from the
             // cancelled run.

@@ -110,6 +110,7 @@ namespace Linear.LanraLor
             if (thread != null)
             {
                 thread.Abort();
+                thread.Join();
             }
 
             remQueue.Clear();

@@ -120,7 +120,8 @@ namespace PromptInstallDrivers
         private static void RunProcess(string path)
         {
             // Blocks the calling thread until the installer exits.
-            Process.Start(path).WaitForExit();
+            using (var process = Process.Start(path))
+                process.WaitForExit();
         }
 
         // Writes FTDI driver to disk and runs it

@@ -156,7 +156,7 @@ namespace Linear {
             // Step by ten with the fast button or while Shift key is pressed
             forceValid = true;
             if (sender == fastUpButton ||
-                WpfKeyboard.IsKeyDown(WpfKey.LeftShift)) {
+                WpfKeyboard.IsKeyDown(WpfKey.LeftShift) || WpfKeyboard.IsKeyDown(WpfKey.RightShift)) {
                 Value += 10 * increment;
             } else {
                 Value += increment;
@@ -168,7 +168,7 @@ namespace Linear {
             // Step by ten with the fast button or while Shift key is pressed
             forceValid = true;
             if (sender == fastDownButton || 
-                WpfKeyboard.IsKeyDown(WpfKey.LeftShift)) {
+                WpfKeyboard.IsKeyDown(WpfKey.LeftShift) || WpfKeyboard.IsKeyDown(WpfKey.RightShift)) {
                 Value -= 10 * increment;
             } else {
                 Value -= increment;
