@@ -1,5 +1,5 @@
-// Stand-in for the FTDI driver installer that part 005 embeds and runs: the real one is a Windows
-// program that cannot be had here. It installs nothing and exits 0.
+// Stand-in for the FTDI driver installer that PromptInstallDrivers embeds and runs: the real one is
+// a Windows program that cannot be had here. It installs nothing and exits 0.
 using System;
 
 namespace DriverInstaller

@@ -1,7 +1,7 @@
 /*
- * Stand-in for the native FTSyncFifoDevice.dll that 002's Device imports: no USB board can be had
+ * Stand-in for the native FTSyncFifoDevice.dll that Device imports: no USB board can be had
  * here, so this library is one board held in memory, with the register layout of the program's
- * DAC class (004_LinearLanraLor/src/DAC.cs):
+ * DAC class (LanraLor/src/DAC.cs):
  *   SPI registers: 1 power (bit0 device, bit1 DAC), 2 clocks (bit0 clock, bit1 LVDS clock),
  *     3 data enable, 4 gain adjust, 5 temperature readout, 6 LMX enable, 7 number of bits;
  *   FPGA registers: 0 status (bit0 loaded; 0 while the FPGA is held in reset), 1 control

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the native kiss_fft library that 003_Linear/src/KissFft.cs imports. The wrapper
+ * Stand-in for the native kiss_fft library that Linear/src/KissFft.cs imports. The wrapper
  * passes doubles and no kissfft built for doubles is served here, so these six functions keep
  * kiss_fft's calling convention and layout (interleaved re,im; a real transform of n samples has
  * n/2+1 bins; no scaling either way) and hand the transforms on to FFTW in double.
