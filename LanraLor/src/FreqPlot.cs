@@ -69,10 +69,10 @@ namespace Linear.LanraLor
                 // Bin spacing is sampleFreq / data.Length either way. Example: 65536 bins at 2400
                 // MHz give 36621.09375 Hz per bin, ending near 1199.96 MHz unchecked or 2399.96
                 // MHz checked.
-                double xVal = sampleFreq / len;
-                if (!secondNyquistCheck.Checked) xVal /= 2;
+                double binWidth = sampleFreq / len;
+                if (!secondNyquistCheck.Checked) binWidth /= 2;
                 // X values are in MHz to match the axis title and zoom sizes.
-                points.AddXY(i * xVal / 1e6, val);
+                points.AddXY(i * binWidth / 1e6, val);
             }
             points.ResumeUpdates();
             this.Cursor = Cursors.Default;
@@ -100,14 +100,14 @@ namespace Linear.LanraLor
             FrequencyChart.ChartAreas[0].CursorX.Interval = 0;
 
             // make zooming smoother
-            var X = FrequencyChart.ChartAreas[0].AxisX.ScaleView;
-            X.MinSizeType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Number;
-            X.SmallScrollMinSizeType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Number;
-            X.SmallScrollSizeType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Number;
-            X.SmallScrollMinSize = 1e-6;
-            X.SmallScrollSize = 1e-6;
+            var xScaleView = FrequencyChart.ChartAreas[0].AxisX.ScaleView;
+            xScaleView.MinSizeType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Number;
+            xScaleView.SmallScrollMinSizeType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Number;
+            xScaleView.SmallScrollSizeType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Number;
+            xScaleView.SmallScrollMinSize = 1e-6;
+            xScaleView.SmallScrollSize = 1e-6;
             // The sizes are in axis units (MHz), so 1e-6 allows zooming down to 1 Hz.
-            X.MinSize = 1e-6;
+            xScaleView.MinSize = 1e-6;
         }
 
         protected override void Dispose(bool disposing)

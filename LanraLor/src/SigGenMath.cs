@@ -77,7 +77,7 @@ namespace Linear.LanraLor
 
     public static class SigGenMath
     {
-        delegate double CoherentFunc(int n, double sf, double s, bool o);
+        delegate double CoherentFunc(int numSamples, double sampleFreq, double freq, bool oddBin);
 
         // ================================================= SCALING ==============================================
         public static int ScaleToCounts(double[] data, int maxCount, int bitMask)
@@ -263,11 +263,11 @@ namespace Linear.LanraLor
             int nEnvelope = envelope.Frequencies.Length;
             // The envelope's frequencies are rescaled in place to 0..1, so the caller's envelope
             // is altered and repeated calls see the normalized values.
-            double yMax = envelope.Frequencies[nEnvelope - 1];
-            double yMin = envelope.Frequencies[0];
+            double xMax = envelope.Frequencies[nEnvelope - 1];
+            double xMin = envelope.Frequencies[0];
             for (int i = 0; i < nEnvelope; ++i)
             {
-                envelope.Frequencies[i] = (envelope.Frequencies[i] - yMin) / (yMax - yMin);
+                envelope.Frequencies[i] = (envelope.Frequencies[i] - xMin) / (xMax - xMin);
             }
 
             // make phi

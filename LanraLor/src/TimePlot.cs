@@ -33,15 +33,15 @@ namespace Linear.LanraLor
                 timePlot.Text = title;
 
             int numSamples = data.Length;
-            // Holds the sample period in seconds. Multiplying by 1e6 gives the microseconds the X
-            // axis is titled with, so at 1 MHz sample i is plotted at i μs.
-            double sampleRate_mS = 1 / sampleFreq; // sec
+            // Multiplying the period in seconds by 1e6 gives the microseconds the X axis is titled
+            // with, so at 1 MHz sample i is plotted at i μs.
+            double samplePeriod = 1 / sampleFreq;
             if (isDualPort)
             {
                 for (int i = 0; i < numSamples; ++i)
                 {
                     double d = data[i];
-                    timePlot.TimeChart.Series[0].Points.AddXY(i * sampleRate_mS * (1e6), d);
+                    timePlot.TimeChart.Series[0].Points.AddXY(i * samplePeriod * (1e6), d);
                 }
             }
             else
