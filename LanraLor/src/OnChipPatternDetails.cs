@@ -10,7 +10,7 @@ namespace Linear.LanraLor
         /// Always 64 signed 16-bit samples; every builder and the hex codec assume this fixed
         /// length.
         /// </summary>
-        private readonly short[] data = new short[64];
+        private readonly short[] data = new short[NumPatternSamples];
         private const int NumPatternSamples = 64;
         private const int FullScale = (1 << 15) - 1;
 

@@ -424,15 +424,9 @@ namespace Linear.LanraLor
             // Bandwidth is limited by whichever of DC or Nyquist lies nearer the centre frequency,
             // in whole bins rounded down so that the band never passes either.
             if (centerFrequency > fnyq / 2)
-            {
-                var maxBW = 2 * Math.Floor((fnyq - centerFrequency) / binWidth) * binWidth;
-                return maxBW;
-            }
+                return 2 * Math.Floor((fnyq - centerFrequency) / binWidth) * binWidth;
             else
-            {
-                var maxBW = 2 * Math.Floor(centerFrequency / binWidth) * binWidth;
-                return maxBW;
-            }
+                return 2 * Math.Floor(centerFrequency / binWidth) * binWidth;
         }
     }
 }

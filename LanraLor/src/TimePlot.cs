@@ -39,10 +39,7 @@ namespace Linear.LanraLor
             if (isDualPort)
             {
                 for (int i = 0; i < numSamples; ++i)
-                {
-                    double d = data[i];
-                    timePlot.TimeChart.Series[0].Points.AddXY(i * samplePeriod * (1e6), d);
-                }
+                    timePlot.TimeChart.Series[0].Points.AddXY(i * samplePeriod * 1e6, data[i]);
             }
             else
             {
